@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SoundManager : MonoBehaviour
+{
+    public AudioSource BodyHit;
+
+    public void PlayBodyHit()
+    {
+        BodyHit.Play();
+    }
+}
