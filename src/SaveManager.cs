@@ -41,9 +41,10 @@ public class SaveManager : MonoBehaviour
         Player.instance.CarType = PlayerPrefs.GetInt("CarType", Player.instance.CarType);
         for (int W = 2; W <= 7; W++)
         {
-            if (PlayerPrefs.HasKey("Weapon_" + W + "_Unlocked"))
+            string Unlock = "Weapon_" + W + "_Unlocked";
+            if (PlayerPrefs.HasKey(Unlock))
             {
-                typeof(Player).GetField("Weapon_" + W + "_Unlocked").SetValue(Player.instance, PlayerPrefs.GetInt("Weapon_" + W + "_Unlocked") == 1);
+                typeof(Player).GetField(Unlock).SetValue(Player.instance, PlayerPrefs.GetInt(Unlock) == 1);
             }
         }
     }
