@@ -25,7 +25,6 @@ public class GarreroCityGenerator : MonoBehaviour {
 
     public void GenerateCity()
     {
-        ReplacingBuildingList = new GameObject[0];
         ReplacingBuildingList = GameObject.FindGameObjectsWithTag("GeneratorBuildingTag");
 
         if (GameObject.Find("GeneratedCity") != null)
@@ -38,7 +37,7 @@ public class GarreroCityGenerator : MonoBehaviour {
         GeneratedCity.transform.name = "GeneratedCity";
         for (int x = 0; x < ReplacingBuildingList.Length; x++)
         {
-            GameObject NewBuilding = Instantiate(BuildingList[Random.Range(0, BuildingList.Length)]) as GameObject;
+            GameObject NewBuilding = Instantiate(BuildingList[Random.Range(0, BuildingList.Length)]);
             NewBuilding.transform.position = ReplacingBuildingList[x].transform.position;
             NewBuilding.transform.rotation = ReplacingBuildingList[x].transform.rotation;
             // Placeholders are only hidden, so later runs find them again. Each one needs a
