@@ -794,42 +794,42 @@ public class MainManager : MonoBehaviour
 
         // Offers the first weapon from 2 to 7 not yet unlocked at half price, using integer
         // division: price 999 shows 499. If all are unlocked, the old texts stay.
-        if (!Player.instance.GetComponent<Player>().Weapon_2_Unlocked)
+        if (!Player.instance.Weapon_2_Unlocked)
         {
             WeaponIMG.sprite = WeaponOfferPop.GetComponent<WeaponOffer>().Weapon_2;
             WeaponViewPriceOld.text = ShopManager.instance.WeaponPrices[0].ToString();
 
             WeaponViewPriceNew.text = (ShopManager.instance.WeaponPrices[0] / 2).ToString();
         }
-        else if (!Player.instance.GetComponent<Player>().Weapon_3_Unlocked)
+        else if (!Player.instance.Weapon_3_Unlocked)
         {
             WeaponIMG.sprite = WeaponOfferPop.GetComponent<WeaponOffer>().Weapon_3;
             WeaponViewPriceOld.text = ShopManager.instance.WeaponPrices[1].ToString();
 
             WeaponViewPriceNew.text = (ShopManager.instance.WeaponPrices[1] / 2).ToString();
         }
-        else if (!Player.instance.GetComponent<Player>().Weapon_4_Unlocked)
+        else if (!Player.instance.Weapon_4_Unlocked)
         {
             WeaponIMG.sprite = WeaponOfferPop.GetComponent<WeaponOffer>().Weapon_4;
             WeaponViewPriceOld.text = ShopManager.instance.WeaponPrices[2].ToString();
 
             WeaponViewPriceNew.text = (ShopManager.instance.WeaponPrices[2] / 2).ToString();
         }
-        else if (!Player.instance.GetComponent<Player>().Weapon_5_Unlocked)
+        else if (!Player.instance.Weapon_5_Unlocked)
         {
             WeaponIMG.sprite = WeaponOfferPop.GetComponent<WeaponOffer>().Weapon_5;
             WeaponViewPriceOld.text = ShopManager.instance.WeaponPrices[3].ToString();
 
             WeaponViewPriceNew.text = (ShopManager.instance.WeaponPrices[3] / 2).ToString();
         }
-        else if (!Player.instance.GetComponent<Player>().Weapon_6_Unlocked)
+        else if (!Player.instance.Weapon_6_Unlocked)
         {
             WeaponIMG.sprite = WeaponOfferPop.GetComponent<WeaponOffer>().Weapon_6;
             WeaponViewPriceOld.text = ShopManager.instance.WeaponPrices[4].ToString();
 
             WeaponViewPriceNew.text = (ShopManager.instance.WeaponPrices[4] / 2).ToString();
         }
-        else if (!Player.instance.GetComponent<Player>().Weapon_7_Unlocked)
+        else if (!Player.instance.Weapon_7_Unlocked)
         {
             WeaponIMG.sprite = WeaponOfferPop.GetComponent<WeaponOffer>().Weapon_7;
             WeaponViewPriceOld.text = ShopManager.instance.WeaponPrices[5].ToString();
