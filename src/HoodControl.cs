@@ -113,20 +113,20 @@ using UnityEngine;
     }
 
     /// <summary>
-    /// Saves H under this district's name, then maps it to a team: 0 or 1 gives team 1, 2 or more
-    /// gives team 2. Example: H = 3 saves 3, sets HoodTeam 2 and gives every member HoodArea 3.
+    /// Saves GangNumber under this district's name, then maps it to a team: 0 or 1 gives team 1, 2 or
+    /// more gives team 2. Example: GangNumber = 3 saves 3, sets HoodTeam 2 and gives every member
+    /// HoodArea 3.
     /// </summary>
-    public void ChangeHoodControl(int H)
+    public void ChangeHoodControl(int GangNumber)
     {
         //Save it
-        PlayerPrefs.SetInt("HoodSave_" + transform.name, H);
+        PlayerPrefs.SetInt("HoodSave_" + transform.name, GangNumber);
 
 
 
-        int GangNumber = H;
         int TeamNumber = 1;
 
-        if (H >= 2)
+        if (GangNumber >= 2)
         {
             TeamNumber = 2;
 
