@@ -302,20 +302,20 @@ public class MainManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A can be negative to spend; nothing here stops the balance going below zero. Each change
+    /// Amount can be negative to spend; nothing here stops the balance going below zero. Each change
     /// saves at once.
     /// </summary>
-    public void AddSoftCurrency(int A)
+    public void AddSoftCurrency(int Amount)
     {
-        SoftCurrency = SoftCurrency + A;
+        SoftCurrency = SoftCurrency + Amount;
         SaveManager.instance.SaveGame(false);
         UpdatePlayerInfo();
 
     }
 
-    public void AddHardCurrency(int A)
+    public void AddHardCurrency(int Amount)
     {
-        HardCurrency = HardCurrency + A;
+        HardCurrency = HardCurrency + Amount;
         SaveManager.instance.SaveGame(false);
         UpdatePlayerInfo();
     }
