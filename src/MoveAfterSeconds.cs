@@ -7,15 +7,15 @@ using UnityEngine;
 public class MoveAfterSeconds : MonoBehaviour
 {
     public float Seconds;
-    private float tim;
+    private float Timer;
 
     void Update()
     {
-        tim = tim + Time.deltaTime;
-        if (tim > Seconds)
+        Timer = Timer + Time.deltaTime;
+        if (Timer > Seconds)
         {
             // The timer resets so the next enable waits the full delay again.
-            tim = 0;
+            Timer = 0;
             transform.Translate(0, -500, 0);
             this.enabled = false;
         }
