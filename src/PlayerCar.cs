@@ -47,21 +47,21 @@ public class PlayerCar : MonoBehaviour
         {
             MainManager.instance.SM.PlayBodyHit();
 
-            AiManager AiManagerTemp = other.gameObject.GetComponent<AiManager>();
+            AiManager PedestrianAi = other.gameObject.GetComponent<AiManager>();
 
             // An already crashed or stopped pedestrian is left alone, but the hit sound above
             // still plays on every contact.
-            if (!AiManagerTemp.CrashedOrStopped)
+            if (!PedestrianAi.CrashedOrStopped)
             {
                 // The same 2f speed threshold as the impact effect decides between knocking the
                 // pedestrian down and only making it stop.
                 if (RCCcontroller.speed > 2f)
                 {
-                    AiManagerTemp.CrashAi();
+                    PedestrianAi.CrashAi();
                 }
                 else
                 {
-                    AiManagerTemp.IdleOrParkAI();
+                    PedestrianAi.IdleOrParkAI();
                 }
             }
         }
